@@ -2,7 +2,6 @@ using Zaltanix.Analytics.Settings;
 using Zaltanix.Core.Analytics.Events;
 using Zaltanix.Core.Game.Analytics.Events;
 using Zaltanix.Core.Game.Utils.ExtensionMethods;
-using Zaltanix.IdleMarket.Singularity;
 using Zenject;
 using zaltanix.corebase;
 

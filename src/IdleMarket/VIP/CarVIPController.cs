@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using zaltanix.coreserver.data;
 using zaltanix.coreserver.controllers;
 using zaltanix.input;
 using Zaltanix.IdleMarket.Cars;

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zaltanix.Analytics.Settings
+{
+    [Serializable]
+    public class AppsFlyerSettings
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zaltanix.Core.Analytics
+{
+    [Serializable]
+    public class AnalyticsSettings
+    {
+    }
+}

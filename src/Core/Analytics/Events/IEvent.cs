@@ -1,0 +1,6 @@
+namespace Zaltanix.Core.Analytics.Events
+{
+    public interface IEvent
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaltanix.Core.Analytics.Events
+{
+    public class MilestoneEvent : IEvent
+    {
+        public string id;
+    }
+}

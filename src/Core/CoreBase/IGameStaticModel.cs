@@ -1,0 +1,6 @@
+namespace zaltanix.corebase
+{
+    public interface IGameStaticModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace zaltanix.kernel
+{
+    public class KernelSettings
+    {
+    }
+}

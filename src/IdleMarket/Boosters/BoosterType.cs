@@ -1,0 +1,8 @@
+namespace Zaltanix.IdleMarket.Boosters
+{
+    public enum BoosterType
+    {
+        Bus,
+        Checkouts
+    }
+}

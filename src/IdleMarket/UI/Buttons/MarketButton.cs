@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+namespace Zaltanix.IdleMarket.UI.Buttons
+{
+    public class MarketButton : Button
+    {
+    }
+}

@@ -1,4 +1,5 @@
 using Zenject;
+using Game.Scripts.Events;
 using Zaltanix.Messaging;
 using Zaltanix.Core.Game.Utils.ExtensionMethods;
 using Zaltanix.Core.Game.Analytics.Events;
@@ -21,8 +22,13 @@ namespace Zaltanix.Core.Analytics
         [Inject] private EditorAnalyticsProvider _editorAnalyticsProvider;
         [Inject] private AnalyticsSettings _analyticsSettings;
 
+	    /// <summary>
+	    /// Follows the app going to and returning from background; running it again subscribes nothing new.
+	    /// </summary>
 	    public virtual void Initialize()
 	    {
+		    MessageBus.Subscribe<GameGoesToBackgroundEvent>(OnGameGoesToBackground);
+		    MessageBus.Subscribe<GameReturnsFromBackgroundEvent>(OnGameReturnsFromBackground);
 	    }
 
 	    public void SetUserId(string userId)
@@ -35,18 +41,33 @@ namespace Zaltanix.Core.Analytics
 
 	    public void Pause()
 	    {
+		    GameAnalytics.Pause();
+		    FacebookAnalytics.Pause();
+		    AppsFlyerAnalytics.Pause();
 	    }
 
 	    public virtual void Resume()
 	    {
+		    GameAnalytics.Resume();
+		    FacebookAnalytics.Resume();
+		    AppsFlyerAnalytics.Resume();
 	    }
 
 	    /// <summary>
-	    /// Virtual so a subclass can replace it. This base version reports every event as not sent.
+	    /// Virtual so a subclass can replace it. In the editor the editor provider logs the event;
+	    /// elsewhere it goes to GameAnalytics, Facebook and AppsFlyer. Returns whether one sent it.
 	    /// </summary>
 	    public virtual bool SendEvent(IEvent analyticsEvent)
 	    {
-		    return false;
+		    if (UnityEngine.Application.isEditor)
+		    {
+			    return _editorAnalyticsProvider.SendEvent(analyticsEvent);
+		    }
+
+		    bool sent = GameAnalytics.SendEvent(analyticsEvent);
+		    sent |= SendEventToFacebook(analyticsEvent);
+		    sent |= SendEventToAppsFlyer(analyticsEvent);
+		    return sent;
 	    }
 
 	    private bool TrySendMilestoneEvent(MilestoneEvent milestoneEvent)
@@ -55,11 +76,11 @@ namespace Zaltanix.Core.Analytics
 	    }
         public bool SendEventToFacebook(IEvent analyticsEvent)
         {
-            return false;
+            return FacebookAnalytics.SendEvent(analyticsEvent);
         }
         public bool SendEventToAppsFlyer(IEvent analyticsEvent)
         {
-            return false;
+            return AppsFlyerAnalytics.SendEvent(analyticsEvent);
         }
 
 	    /// <summary>
@@ -72,6 +93,7 @@ namespace Zaltanix.Core.Analytics
 
 	    private void OnGameGoesToBackground(IMessageBusEvent eventData)
 	    {
+		    Pause();
 	    }
     }
 }

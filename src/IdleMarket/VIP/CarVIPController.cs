@@ -95,7 +95,7 @@ namespace Zaltanix.IdleMarket.VIP
                 {
                     var model = personController.GetModel();
 
-                    if (model.reward != PeopleModel.RewardType.Money || model.reward != PeopleModel.RewardType.MoneyFromMissingGems)
+                    if (model.reward == PeopleModel.RewardType.Money || model.reward == PeopleModel.RewardType.MoneyFromMissingGems)
                     {
                         total += model.rewardVIPMoneyMultiplier;
                     }

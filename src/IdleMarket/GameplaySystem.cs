@@ -180,6 +180,7 @@ namespace Zaltanix.IdleMarket
         {
             _onCompleteInit = onComplete;
             _unitWalkSystem.Initialize(Time.time);
+            _pauseButton.onClick.RemoveListener(OnPauseButtonClicked);
             _pauseButton.onClick.AddListener(OnPauseButtonClicked);
             Application.targetFrameRate = 60;
             DOTween.SetTweensCapacity(500, 350);

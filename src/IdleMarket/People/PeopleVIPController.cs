@@ -6,15 +6,12 @@ namespace Zaltanix.IdleMarket.People
     {
         private CarController _car;
 
-        public int Spot { get; private set; }
-
         public PeopleVIPController(PeopleModel model) : base(model)
         {
         }
 
         public void EnablePerson(int spot, CarController car)
         {
-            Spot = spot;
             _car = car;
         }
 

@@ -59,15 +59,15 @@ namespace Zaltanix.IdleMarket.Boosters.Bus
 		{
 			get
 			{
-				bool allCashierBuilt = false;
+				bool hasCheckoutWithShortQueue = false;
 				foreach (GeneratorModel zone in this.MarketSystem.GetModel().zones.Values)
 				{
 					if (zone.isCheckout && zone.IsBuilt && zone.queueCheckout.Count < 4)
 					{
-						allCashierBuilt = true;
+						hasCheckoutWithShortQueue = true;
 					}
 				}
-				if (!allCashierBuilt)
+				if (!hasCheckoutWithShortQueue)
 					return false;
 	            if (this.ElapsedTimeSinceLastSpawn < DelayBetweenBuses)
 	            {

@@ -18,15 +18,15 @@ namespace Zaltanix.IdleMarket.Boosters.Checkouts
 		{
 			get
 			{
-				bool allCashierBuilt = false;
+				bool hasCheckoutWithLongQueue = false;
 				foreach (GeneratorModel zone in this.MarketSystem.GetModel().zones.Values)
 				{
 					if (zone.isCheckout && zone.IsBuilt && zone.queueCheckout.Count > 3)
 					{
-						allCashierBuilt = true;
+						hasCheckoutWithLongQueue = true;
 					}
 				}
-				if (!allCashierBuilt)
+				if (!hasCheckoutWithLongQueue)
 					return false;
 				if (this.ElapsedTimeSinceLastBoost < this.DelayBetweenBoosts)
 				{

@@ -386,16 +386,12 @@ namespace Zaltanix.IdleMarket
             Debug.Log("Evolution finished");
             SceneManager.UnloadSceneAsync("Market - Evolution Animation");
 
-            Transform newPriorityBound1Transform = null;
-            Transform newPriorityBound2Transform = null;
-
             GameObject newPriorityBound1 = GameObject.Find("cameraBound1");
             GameObject newPriorityBound2 = GameObject.Find("cameraBound2");
 
             if (newPriorityBound1 != null)
             {
-                newPriorityBound1Transform = newPriorityBound1.transform;
-                UiSystem.WorldCameraMovement.priorityBound1 = newPriorityBound1Transform;
+                UiSystem.WorldCameraMovement.priorityBound1 = newPriorityBound1.transform;
 
             } else
             {
@@ -404,8 +400,7 @@ namespace Zaltanix.IdleMarket
 
             if (newPriorityBound2 != null)
             {
-                newPriorityBound2Transform = newPriorityBound2.transform;
-                UiSystem.WorldCameraMovement.priorityBound2 = newPriorityBound2Transform;
+                UiSystem.WorldCameraMovement.priorityBound2 = newPriorityBound2.transform;
             } else
             {
                 UiSystem.WorldCameraMovement.priorityBound2 = null;

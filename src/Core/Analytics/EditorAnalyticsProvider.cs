@@ -62,9 +62,7 @@ namespace Zaltanix.Core.Analytics
 
 		private bool SendEvent(MilestoneEvent milestoneEvent)
 		{
-			string logText = milestoneEvent.id;
-
-			global::Debug.Log($"#Analytics# Milestone -> {logText}");
+			global::Debug.Log($"#Analytics# Milestone -> {milestoneEvent.id}");
 
 			return true;
 		}

@@ -249,8 +249,7 @@ namespace Zaltanix.IdleMarket.Boosters.Bus
 
 		private BusBoosterModel CreateModel(string id, int clientsCount)
 		{
-			BusBoosterModel res = new BusBoosterModel(id, clientsCount);
-			return res;
+			return new BusBoosterModel(id, clientsCount);
 		}
 
 		private BusBoosterView CreateView()

@@ -61,9 +61,9 @@ namespace Zaltanix.Pathfinding
             }
         }
 
-        private void OnPathComplete(Path _p)
+        private void OnPathComplete(Path path)
         {
-            if (_p is not ABPath p)
+            if (path is not ABPath p)
             {
                 throw new Exception("This function only handles ABPaths, do not use special path types");
             }
@@ -89,7 +89,7 @@ namespace Zaltanix.Pathfinding
 
         public void ResolvePath(List<Vector3> pathPoints)
         {
-            double auxDuration = 0;
+            double elapsedDuration = 0;
             // Segment start times are absolute, offset from this moment, so Tick must keep
             // advancing _currentTime from the same base.
             _currentTime = Time.time;
@@ -103,18 +103,18 @@ namespace Zaltanix.Pathfinding
             }
 
             transform.position = pathPoints[0];
-            var actualPos = transform.position;
+            var currentPos = transform.position;
 
             for (int i = 1; i < pathPoints.Count; i++)
             {
-                Vector3 newNextPos = pathPoints[i];
+                Vector3 nextPos = pathPoints[i];
                 // Example: 10 units at speedForPath 5 adds 2 seconds; the next segment then starts
                 // 2 seconds later. A speed of zero gives infinite or NaN durations.
-                double nextDuration = auxDuration + ((newNextPos - actualPos).magnitude / speedForPath);
-                Vector3 normalized = (newNextPos - actualPos).normalized;
-                AddNewSegment(_currentTime + auxDuration, actualPos, normalized, newNextPos);
-                actualPos = newNextPos;
-                auxDuration = nextDuration;
+                double nextDuration = elapsedDuration + ((nextPos - currentPos).magnitude / speedForPath);
+                Vector3 normalized = (nextPos - currentPos).normalized;
+                AddNewSegment(_currentTime + elapsedDuration, currentPos, normalized, nextPos);
+                currentPos = nextPos;
+                elapsedDuration = nextDuration;
             }
         }
 
@@ -170,23 +170,23 @@ namespace Zaltanix.Pathfinding
             }
         }
 
-        public Vector3 GetPositionAt(double networkTime, Vector3 defaultPosition)
+        public Vector3 GetPositionAt(double time, Vector3 defaultPosition)
         {
-            var aux = GetNextSegment();
+            var nextSegment = GetNextSegment();
             // Advances to the next segment once its start time has passed, at most one step per
             // call.
-            if (aux != null && aux.StartTime < networkTime)
+            if (nextSegment != null && nextSegment.StartTime < time)
             {
-                InvalidateActualSegment();
+                InvalidateCurrentSegment();
             }
 
-            var actual = GetCurrentSegment();
+            var currentSegment = GetCurrentSegment();
             // The current segment stays valid up to twice its duration, so small time lag still
             // clamps to its end; after that the target counts as reached.
-            if (actual != null && networkTime > actual.StartTime && networkTime - actual.StartTime < actual.MaxTimeToReachEnd * 2)
+            if (currentSegment != null && time > currentSegment.StartTime && time - currentSegment.StartTime < currentSegment.MaxTimeToReachEnd * 2)
             {
-                _lastDirectionUsed = actual.Direction;
-                return actual.GetPositionAt(networkTime);
+                _lastDirectionUsed = currentSegment.Direction;
+                return currentSegment.GetPositionAt(time);
             }
 
             TargetReached = true;
@@ -215,7 +215,7 @@ namespace Zaltanix.Pathfinding
             return _model.Segments[(CurrentReadSegment + 1) % UnitWalkModel.MAX_SEGMENTS];
         }
 
-        private void InvalidateActualSegment()
+        private void InvalidateCurrentSegment()
         {
             _model.Segments[CurrentReadSegment].StartTime = -1;
             CurrentReadSegment = (CurrentReadSegment + 1) % UnitWalkModel.MAX_SEGMENTS;

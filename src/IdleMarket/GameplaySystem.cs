@@ -513,14 +513,14 @@ namespace Zaltanix.IdleMarket
 
             int count = parent.transform.childCount;
 
-            GameObject gTmp;
+            GameObject found;
 
             for (int i = 0; i < count; i++)
             {
-                gTmp = FindGameObject(parent.transform.GetChild(i).gameObject, name);
-                if (gTmp != null)
+                found = FindGameObject(parent.transform.GetChild(i).gameObject, name);
+                if (found != null)
                 {
-                    return gTmp;
+                    return found;
                 }
             }
 

@@ -39,10 +39,10 @@ namespace Zaltanix.Core.Analytics
             {
                 // FindObjectOfType only sees loaded objects, so the SettingsHack must already be
                 // in the scene when the installer runs.
-                SettingsHack h = UnityEngine.GameObject.FindObjectOfType<SettingsHack>();
-                if (h != null && h.analyticsSettings != null)
+                SettingsHack settingsHack = UnityEngine.GameObject.FindObjectOfType<SettingsHack>();
+                if (settingsHack != null && settingsHack.analyticsSettings != null)
                 {
-                    Container.Bind<AnalyticsSettings>().FromInstance(h.analyticsSettings).AsSingle();
+                    Container.Bind<AnalyticsSettings>().FromInstance(settingsHack.analyticsSettings).AsSingle();
                     return;
                 }
             }

@@ -113,12 +113,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame at Application.targetFrameRate (60 when unset): pending scene loads, Start for
-        /// behaviours that have not started, Update for all live ones, then their coroutines.
+        /// Frames a second: Application.targetFrameRate, 60 when unset.
+        /// </summary>
+        public static int FrameRate => Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
+
+        /// <summary>
+        /// One frame at FrameRate: pending scene loads, Start for behaviours that have not started,
+        /// Update for all live ones, then their coroutines.
         /// </summary>
         public static void Frame()
         {
-            Time.deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
+            Time.deltaTime = 1f / FrameRate;
             Time.time += Time.deltaTime;
 
             foreach (var load in _pendingLoads.ToArray())

@@ -105,7 +105,7 @@ namespace Zaltanix.IdleMarket.Boosters.Bus
 		public void LeaveMarket(Action onFinished = null)
 		{
 			Vector3[] path = this.BusSystem.CreatePathForBusExit();
-			View.MoveThroughPath(path, OnLeaveMarketFinished);
+			View.MoveThroughPath(path, onFinished);
 		}
 
 		/// <summary>
